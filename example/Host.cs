@@ -70,7 +70,7 @@ public static class Host
 			pages[i].SetActive(i == 0);
 		}
 		Add<Hotspot>("Hotspot_0_DemoLink", pages[0]);
-		GameObject scene11 = MakeScene("Scene11", pages[1]);
+		MakeScene("Scene11", pages[1]);
 		GameObject scene41 = MakeScene("Scene41", pages[4]);
 		Clip(scene41, "Cutscene41a", 2);
 		GameObject scene42 = MakeScene("Scene42", pages[4]);
