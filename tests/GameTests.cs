@@ -45,11 +45,12 @@ public class GameTests
 	{
 		Engine.Reset();
 		LoadingScreen screen = Host.BuildLoadingScreen();
+		screen.objectForeground.animation["LoadingScreen_LogoIn"].length = 2;
 		Host.Run(3.5f);
 		Assert.Equal("ReperLoad Portable", screen.atlasLoadingScreen.replacement.name);
 		Assert.Equal("CBC Font Load Portable", screen.atlasLoadingFont.replacement.name);
 		Assert.Null(screen.atlasGUI.replacement);
-		Host.Run(4.5f);
+		Host.Run(3f);
 		Assert.Equal("ReperGUI Portable", screen.atlasGUI.replacement.name);
 		Assert.Equal("CBC Font GUI Portable", screen.atlasFontGUI.replacement.name);
 		for (int i = 0; i < 8; i++)
@@ -58,6 +59,9 @@ public class GameTests
 		Assert.Null(screen.atlasFontArray[1].replacement);
 		Assert.Equal("CBC Font Credits Portable", screen.atlasFontArray[3].replacement.name);
 		Assert.NotNull(GameObject.Find("Controller"));
+		// The foreground's own two seconds play in reverse before the screen goes.
+		Assert.True(screen.gameObject.activeInHierarchy);
+		Host.Run(1f);
 		Assert.False(screen.gameObject.activeInHierarchy);
 	}
 

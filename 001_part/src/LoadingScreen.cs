@@ -94,7 +94,7 @@ public class LoadingScreen : MonoBehaviour {
 		Application.LoadLevelAdditive("Comic");
 		
 		//When finish play backwards
-		objectForeground.animation["LoadingScreen_LogoIn"].time = objectBackground.animation["LoadingScreen_LogoIn"].length;
+		objectForeground.animation["LoadingScreen_LogoIn"].time = objectForeground.animation["LoadingScreen_LogoIn"].length;
 		objectForeground.animation["LoadingScreen_LogoIn"].speed = -1;	
 		objectForeground.animation.Play("LoadingScreen_LogoIn");
 		//Wait until the animation finishes
