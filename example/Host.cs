@@ -38,7 +38,7 @@ public static class Host
 		screen.atlasGUI = new UIAtlas { name = "ReperGUI" };
 		screen.atlasFontGUI = new UIFont { name = "CBC Font GUI" };
 		screen.atlasPageArray = new UIAtlas[8];
-		for (int i = 0; i < 8; i++) screen.atlasPageArray[i] = new UIAtlas { name = "Page" + i + " Atlas" };
+		for (int i = 0; i < screen.atlasPageArray.Length; i++) screen.atlasPageArray[i] = new UIAtlas { name = "Page" + i + " Atlas" };
 		screen.atlasFontArray = new UIFont[] { new UIFont { name = "CBC Font Cover" }, new UIFont { name = "Page Font 1" }, new UIFont { name = "Page Font 2" }, new UIFont { name = "CBC Font Credits" } };
 		screen.objectBackground = Make("Logo Background", screen.gameObject);
 		screen.objectForeground = Make("Logo Foreground", screen.gameObject);
@@ -64,7 +64,7 @@ public static class Host
 		Panel panel = Add<Panel>("Panel", null);
 		panel.currentPage = "Page0";
 		GameObject[] pages = new GameObject[8];
-		for (int i = 0; i < 8; i++)
+		for (int i = 0; i < pages.Length; i++)
 		{
 			pages[i] = Make("Page" + i, panel.gameObject);
 			pages[i].SetActive(i == 0);
@@ -202,6 +202,6 @@ public static class Host
 		Choose(c, "Hotspot_64_Corpse", "look");
 		Choose(c, "Hotspot_64_Eyes", "use");
 		Show(c);
-		Debug.Log("  credits camera playing: " + Camera.main.transform.parent.animation.isPlaying + ", at " + Camera.main.transform.parent.animation["Camera_Credits"].time + " of 3");
+		Debug.Log("  credits camera playing: " + Camera.main.transform.parent.animation.isPlaying + ", at " + Camera.main.transform.parent.animation["Camera_Credits"].time + " of " + Camera.main.transform.parent.animation["Camera_Credits"].length);
 	}
 }

@@ -53,7 +53,7 @@ public class GameTests
 		Host.Run(3f);
 		Assert.Equal("ReperGUI Portable", screen.atlasGUI.replacement.name);
 		Assert.Equal("CBC Font GUI Portable", screen.atlasFontGUI.replacement.name);
-		for (int i = 0; i < 8; i++)
+		for (int i = 0; i < screen.atlasPageArray.Length; i++)
 			Assert.Equal("Page" + i + " Atlas Portable", screen.atlasPageArray[i].replacement.name);
 		Assert.Equal("CBC Font Cover Portable", screen.atlasFontArray[0].replacement.name);
 		Assert.Null(screen.atlasFontArray[1].replacement);
