@@ -202,6 +202,7 @@ public static class Host
 		Choose(c, "Hotspot_64_Corpse", "look");
 		Choose(c, "Hotspot_64_Eyes", "use");
 		Show(c);
-		Debug.Log("  credits camera playing: " + Camera.main.transform.parent.animation.isPlaying + ", at " + Camera.main.transform.parent.animation["Camera_Credits"].time + " of " + Camera.main.transform.parent.animation["Camera_Credits"].length);
+		Animation credits = Camera.main.transform.parent.animation;
+		Debug.Log("  credits camera playing: " + credits.isPlaying + ", at " + credits["Camera_Credits"].time + " of " + credits["Camera_Credits"].length);
 	}
 }
